@@ -24,6 +24,65 @@ namespace TypeC_Monitor
         public int              pkgGroup;
         int                     mouseXOld;
 
+        struct DRAW_STATISTIC_ST {
+            public Graphics     PenGraphics;
+            public Pen          penAxis;
+            public Pen          penFastShiftTip1;
+            public Pen          penFastShiftTip2;
+            public SolidBrush   barNormalBrush;
+            public SolidBrush   barMinBrush;
+            public SolidBrush   barMaxBrush;
+            public SolidBrush   penFrameInfo;
+            public int          barWidth;
+            public int          barGap;
+            public int          barHeightMax;
+            public int          barHeightMin;
+            public int          AxisStartX;
+            public int          AxisStartY;
+            public double       FrameDurationAxisYDiv;
+            public double       FrameDurationAxisYStart;
+            public double       FreqAxisYRange;
+            public double       FreqAxisYDiv;
+            public double       freqAxisYStart;
+            public double       freqDefault;
+            public int          indexOffset;
+            public int          mouseX;
+            public bool         bMouseClickMoving;
+        }
+        struct WIN_FORM_SIZE_CONTROL_ST {
+            public ArrayList    InitialCrl;
+            public ArrayList    CrlLocationX;
+            public ArrayList    CrlLocationY;
+            public ArrayList    CrlSizeWidth;
+            public ArrayList    CrlSizeHeight;
+            public int          FormSizeWidth;
+            public int          FormSizeHeight;
+            public double       FormSizeChangedX;
+            public double       FormSizeChangedY;
+            public int          Wcounter;
+        }
+        /// <summary>
+        /// Durations and gaps are in ns, bit rates in kbps.
+        /// </summary>
+        struct STATISTIC_DATA_ST {
+            public ulong[]      frameDuration;
+            public ulong[]      frameGap;
+            public double[]     freq;
+            public ulong        frameDurationMax;
+            public ulong        frameDurationMin;
+            public ulong        frameDurationAvg;
+            public ulong        frameGapMax;
+            public ulong        frameGapMin;
+            public ulong        frameGapAvg;
+            public double       freqMax;
+            public double       freqMin;
+            public double       freqAvg;
+        }
+        enum STATISTIC_TYPE_ST {
+            ST_FRAME_DURATION,
+            ST_FREQ
+        }
+
         public Statistic() {
             InitializeComponent();
 

@@ -54,6 +54,7 @@ namespace TypeC_Monitor
             this.WavePic.TabIndex = 0;
             this.WavePic.TabStop = false;
             this.WavePic.Paint += new System.Windows.Forms.PaintEventHandler(this.WavePic_Paint);
+            this.WavePic.MouseEnter += new System.EventHandler(this.WavePic_MouseEnter);
             this.WavePic.MouseMove += new System.Windows.Forms.MouseEventHandler(this.WavePic_MouseMove);
             // 
             // toolStripVBUS

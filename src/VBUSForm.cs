@@ -505,6 +505,13 @@ namespace TypeC_Monitor
             }
         }
 
+        private void WavePic_MouseEnter(object sender, EventArgs e)
+        {
+            // As in Statistic: the PictureBox does not take focus by itself, and without focus it
+            // gets no wheel events.
+            WavePic.Focus();
+        }
+
         private void WavePic_MouseMove(object sender, MouseEventArgs e)
         {
             g_drawWave.cursorX = e.X;
