@@ -469,12 +469,12 @@ namespace TypeC_Monitor
             // Frames visible at once equal the box width over 20 px per slot. Example: 1020 / 20 =
             // 51.
             EndWindow = StartWindow + this.pictureBox1.Width / (g_drawStatistic.barGap + g_drawStatistic.barWidth);
-            if (EndWindow > g_UPMParser.g_pdPackageList.Count)
-                EndWindow = g_UPMParser.g_pdPackageList.Count;
+            if (EndWindow > g_UPMParser.g_pdPackageList[pkgGroup].Count)
+                EndWindow = g_UPMParser.g_pdPackageList[pkgGroup].Count;
 
             // The highlighted box maps the visible window onto the middle half of the width.
-            StartIndex = StartIndex + ((EndIndex - StartIndex) * StartWindow / g_UPMParser.g_pdPackageList.Count);
-            EndIndex = StartIndex + ((EndIndex - StartIndex) * EndWindow / g_UPMParser.g_pdPackageList.Count);
+            StartIndex = StartIndex + ((EndIndex - StartIndex) * StartWindow / g_UPMParser.g_pdPackageList[pkgGroup].Count);
+            EndIndex = StartIndex + ((EndIndex - StartIndex) * EndWindow / g_UPMParser.g_pdPackageList[pkgGroup].Count);
             g_drawStatistic.PenGraphics.DrawRectangle(g_drawStatistic.penFastShiftTip2, StartIndex, YLine - 10, EndIndex - StartIndex, 20);
         }
 
@@ -594,11 +594,11 @@ namespace TypeC_Monitor
                             mouseXOld = e.X;
                         }
                         g_drawStatistic.bMouseClickMoving = true;
-                        // A drag jumps 3% of the count per move event. With fewer than 34 entries
-                        // the step is 0 and dragging does not scroll.
-                        int  fastMoveStep = g_UPMParser.g_pdPackageList.Count * 3 / 100;
+                        // A drag jumps 3% of the charted frames per move event. With fewer than 34
+                        // frames the step is 0 and dragging does not scroll.
+                        int  fastMoveStep = g_UPMParser.g_pdPackageList[pkgGroup].Count * 3 / 100;
                         if (e.X > mouseXOld) {
-                            if ((g_drawStatistic.indexOffset + fastMoveStep) < g_UPMParser.g_pdPackageList.Count) {
+                            if ((g_drawStatistic.indexOffset + fastMoveStep) < g_UPMParser.g_pdPackageList[pkgGroup].Count) {
                                 g_drawStatistic.indexOffset += fastMoveStep;
                             }                            
                         } else if (e.X < mouseXOld) {
