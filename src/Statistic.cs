@@ -123,8 +123,6 @@ namespace TypeC_Monitor
             int     i;
             ulong   dataDuration;
             double  frameFreq;
-            ulong   intMargin;
-            double  Margin;
 
             // With no frames the arrays stay null; the draw loops then end at once through their
             // catch blocks.
@@ -149,8 +147,8 @@ namespace TypeC_Monitor
                     if (dataDuration < g_statisticData.frameDurationMin) {
                         g_statisticData.frameDurationMin = dataDuration;
                     }
-                    // Sums accumulate in the Avg fields and are divided by the frame count after
-                    // the loop, so the Avg fields hold totals until then. These fields start from
+                    // Sums accumulate in the Avg fields and are divided by their counts after the
+                    // loop, so the Avg fields hold totals until then. These fields start from
                     // zero only because this runs once, from Load.
                     if (g_statisticData.frameDurationAvg == 0) {
                         g_statisticData.frameDurationAvg = dataDuration;
@@ -199,26 +197,11 @@ namespace TypeC_Monitor
                 // Integer division, so the duration average drops any remainder.
                 g_statisticData.frameDurationAvg = g_statisticData.frameDurationAvg / (ulong)g_UPMParser.g_pdPackageList[pkgGroup].Count;
                 g_statisticData.freqAvg = g_statisticData.freqAvg / g_UPMParser.g_pdPackageList[pkgGroup].Count;
-                g_statisticData.frameGapAvg = g_statisticData.frameGapAvg / (ulong)g_UPMParser.g_pdPackageList[pkgGroup].Count;
+                // The gaps lie between frames, so there is one fewer gap than frames.
+                if (g_UPMParser.g_pdPackageList[pkgGroup].Count > 1) {
+                    g_statisticData.frameGapAvg = g_statisticData.frameGapAvg / (ulong)(g_UPMParser.g_pdPackageList[pkgGroup].Count - 1);
+                }
             }
-            // If max and min fall in the same thousand after integer division, the axis span would
-            // be zero. Both are then widened to plus and minus 10% of that thousand. Example: max
-            // 5400 and min 5100 both give 5, so max becomes 5500 and min 4500. The stored max and
-            // min are overwritten, so the min and max bar colours then match only frames equal to
-            // the widened values.
-            if (((g_statisticData.frameDurationMax / 1000))== (g_statisticData.frameDurationMin / 1000)) {
-                intMargin = g_statisticData.frameDurationMax / 1000;
-                g_statisticData.frameDurationMax = intMargin * 1100;
-                g_statisticData.frameDurationMin = intMargin * 900;
-            }
-            // Equal bit-rate extremes are widened by 10% each way so the bit-rate axis division is
-            // never zero.
-            if (g_statisticData.freqMax == g_statisticData.freqMin) {
-                Margin = g_statisticData.freqMax;
-                g_statisticData.freqMax = Margin * 110 / 100;
-                g_statisticData.freqMin = Margin * 90/ 100;
-            }
-            
         }
         /// <summary>
         /// Only direct children are recorded; nested controls keep their own layout.
@@ -307,18 +290,27 @@ namespace TypeC_Monitor
             // 80% of the height above the axis holds the min-to-max span. Example: a box height of
             // 696 gives AxisStartY 616 and available_height 492.
             available_height = g_drawStatistic.AxisStartY * 80 / 100;
-            // These are ulong divisions, so the fractional part is lost before conversion to
-            // double.
-            axis_MaxY = g_statisticData.frameDurationMax / 1000;
-            axis_MinY = g_statisticData.frameDurationMin / 1000;
+            axis_MaxY = g_statisticData.frameDurationMax / 1000.0;
+            axis_MinY = g_statisticData.frameDurationMin / 1000.0;
+            // If max and min are equal, the axis span would be zero. The axis alone is then widened
+            // to plus and minus 10%, so the stored max and min keep the real values for the info
+            // panel and the min and max bar colours.
+            if (axis_MaxY == axis_MinY) {
+                axis_MaxY = axis_MaxY * 110 / 100;
+                axis_MinY = axis_MinY * 90 / 100;
+            }
             g_drawStatistic.FrameDurationAxisYDiv = ((axis_MaxY - axis_MinY) / available_height);
             // The axis base sits 10% of AxisStartY below the minimum, so the shortest bar still
             // has visible height.
-            g_drawStatistic.FrameDurationAxisYStart = (g_statisticData.frameDurationMin / 1000 - g_drawStatistic.FrameDurationAxisYDiv * g_drawStatistic.AxisStartY * 10 / 100);
+            g_drawStatistic.FrameDurationAxisYStart = (axis_MinY - g_drawStatistic.FrameDurationAxisYDiv * g_drawStatistic.AxisStartY * 10 / 100);
 
             // The bit-rate range is symmetric about the average: twice the larger deviation plus
-            // 10%. This keeps the average on the middle line drawn at AxisStartY / 2.
-            if ((g_statisticData.freqMax - g_statisticData.freqAvg) > (g_statisticData.freqAvg - g_statisticData.freqMin)) {
+            // 10%. This keeps the average on the middle line drawn at AxisStartY / 2. Equal
+            // extremes would give a zero range, so the axis alone is then widened by 10% of the
+            // rate each way; the stored max and min keep the real figures.
+            if (g_statisticData.freqMax == g_statisticData.freqMin) {
+                g_drawStatistic.FreqAxisYRange = 2 * (g_statisticData.freqMax * 10 / 100) * 1.1f;
+            } else if ((g_statisticData.freqMax - g_statisticData.freqAvg) > (g_statisticData.freqAvg - g_statisticData.freqMin)) {
                 g_drawStatistic.FreqAxisYRange = 2 * (g_statisticData.freqMax - g_statisticData.freqAvg) * 1.1f;
             } else {
                 g_drawStatistic.FreqAxisYRange = 2 * (g_statisticData.freqAvg - g_statisticData.freqMin) * 1.1f;
@@ -376,7 +368,7 @@ namespace TypeC_Monitor
             // data. An out-of-range index throws, and the catch ends the loop.
             while (!draw) {
                 try {
-                    double DurationData = g_statisticData.frameDuration[index] / 1000;
+                    double DurationData = g_statisticData.frameDuration[index] / 1000.0;
                     // Height in pixels above the axis base. Example: data 5.0, base 4.0 and div
                     // 0.01 give 100 px.
                     int barHeight = (int)((DurationData - g_drawStatistic.FrameDurationAxisYStart) / g_drawStatistic.FrameDurationAxisYDiv);
@@ -434,15 +426,15 @@ namespace TypeC_Monitor
             int indexDrawY = (this.pictureBox1.Height * 5) / 100;
             string tmpString;
 
-            tmpString = string.Format("{0:F3}", g_statisticData.frameDurationMax / 1000);
+            tmpString = string.Format("{0:F3}", g_statisticData.frameDurationMax / 1000.0);
             tmpString = "Frame Duration Max: " + tmpString;
             g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.penFrameInfo, indexDrawX, indexDrawY);
             
-            tmpString = string.Format("{0:F3}", g_statisticData.frameDurationMin / 1000);
+            tmpString = string.Format("{0:F3}", g_statisticData.frameDurationMin / 1000.0);
             tmpString = "Frame Duration Min: " + tmpString;
             g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.penFrameInfo, indexDrawX, indexDrawY + 20);
 
-            tmpString = string.Format("{0:F3}", g_statisticData.frameDurationAvg / 1000);
+            tmpString = string.Format("{0:F3}", g_statisticData.frameDurationAvg / 1000.0);
             tmpString = "Frame Duration Avg: " + tmpString;
             g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.penFrameInfo, indexDrawX, indexDrawY + 40);
         }
@@ -571,7 +563,7 @@ namespace TypeC_Monitor
         private void pictureBox1_MouseWheel(object sender, MouseEventArgs e) {
             if (e.Delta < 0) {
                 if ((g_statisticType == STATISTIC_TYPE_ST.ST_FRAME_DURATION || g_statisticType == STATISTIC_TYPE_ST.ST_FREQ)
-                    && (g_drawStatistic.indexOffset < g_statisticData.frameDuration.Count() - 1)){
+                    && g_statisticData.frameDuration != null && (g_drawStatistic.indexOffset < g_statisticData.frameDuration.Count() - 1)){
                     g_drawStatistic.indexOffset++;
                     this.pictureBox1.Refresh();
                 }                
@@ -645,7 +637,7 @@ namespace TypeC_Monitor
 
             while (!draw) {
                 try {
-                    if ((x > indexDrawX) &&
+                    if ((x > indexDrawX) && (index < g_statisticData.frameDuration.Length) &&
                         (x < (indexDrawX + g_drawStatistic.barWidth))) {
                         select_pkg = index;
                         break;

@@ -59,8 +59,8 @@ namespace TypeC_Monitor
             vbus.Show();
         }
         /// <summary>
-        /// Selects the row of that frame and scrolls it into view. Statistic may pass an index
-        /// past the last frame, from an empty slot after it; that selects nothing.
+        /// Selects the row of that frame and scrolls it into view. An index past the last row, from
+        /// a Statistic of a larger group than the one listed, selects nothing.
         /// </summary>
         public void SetDataGridViewFocus(int package_id) {
             if (package_id < dataGridView1.Rows.Count) {

@@ -118,6 +118,7 @@ namespace TypeC_Monitor
         {
             SolidBrush sb = new SolidBrush(Color.Black);	
             g_drawWave.PenGraphics.FillRectangle(sb, new Rectangle(0, 0, WavePic.Width, WavePic.Height));
+            sb.Dispose();
         }
         private void drawWave()
         {
@@ -142,7 +143,9 @@ namespace TypeC_Monitor
             if (g_drawWave.cursorX > g_drawWave.WaveRegion.Left && g_drawWave.cursorY < g_drawWave.WaveRegion.Bottom)
             {
                 //Cursor
-                float mousetime = (float)(g_UPMParser.g_pdPowerList[0][g_drawWave.endPoint].TimeLine - g_UPMParser.g_pdPowerList[0][g_drawWave.startPoint].TimeLine) * g_drawWave.cursorX / WavePic.Width;
+                // Time since the view's first sample, scaled over the plot region as drawVA places
+                // the samples.
+                float mousetime = (float)(g_UPMParser.g_pdPowerList[0][g_drawWave.endPoint].TimeLine - g_UPMParser.g_pdPowerList[0][g_drawWave.startPoint].TimeLine) * (g_drawWave.cursorX - g_drawWave.WaveRegion.X) / g_drawWave.WaveRegion.Width;
                 mousetime = mousetime / 1000000f;
                 g_drawWave.PenGraphics.DrawLine(g_drawWave.penGray1, g_drawWave.cursorX, g_drawWave.WaveRegion.Bottom, g_drawWave.cursorX, 0);
                 // Near the right edge the time label moves 50 px left so it stays inside the box.
@@ -364,7 +367,7 @@ namespace TypeC_Monitor
                 if (e.Delta < 0)
                 {//Zoom Out
                     zoomIn = false;
-                    if (startT > half)
+                    if ((startT - g_UPMParser.g_pdPowerList[0][g_drawWave.startPoint].TimeLine) > half)
                     {
                         oriEndTime = g_UPMParser.g_pdPowerList[0][g_drawWave.endPoint].TimeLine + (10 * scope / 100);
                         if (oriEndTime > g_UPMParser.g_pdPowerList[0][g_UPMParser.g_pdPowerList[0].Count-1].TimeLine)

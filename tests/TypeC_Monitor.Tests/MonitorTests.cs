@@ -69,10 +69,10 @@ namespace TypeC_Monitor.Tests
         }
 
         // Group 0: durations 3200, 5400 and 7700 ns; BMC rates 303.030, 312.5 and 303.030 kbps.
-        // Group 1: durations 5400 and 5100 ns, in one thousand; both bit0 3300 ns.
+        // Group 1: equal extremes, both durations 5400 ns and both bit0 3300 ns.
         static readonly string[] Capture = {
             "F 0 0 3200 3300 1650", "F 1 5000 10400 3300 0", "F 0 10000 15400 3200 1600",
-            "F 1 16000 21100 3300 0", "F 0 20000 27700 3300 1650", "V 0 5000 100", "V 1000 5000 100" };
+            "F 1 16000 21400 3300 0", "F 0 20000 27700 3300 1650", "V 0 5000 100", "V 1000 5000 100" };
 
         [Fact]
         public void MainWindowListsTheSelectedGroupsFrames() {
@@ -86,7 +86,7 @@ namespace TypeC_Monitor.Tests
         }
 
         [Fact]
-        public void StatisticFrameDurationAndItsEqualThousandsWidening() {
+        public void StatisticFrameDurationAndItsAxisForEqualExtremes() {
             TypeC_main main = OpenMain();
             // Before a capture is loaded the chart opens empty.
             Statistic empty = OpenChild<Statistic>(main, "toolStripButton2_Click", 0);
@@ -100,13 +100,17 @@ namespace TypeC_Monitor.Tests
             Assert.Equal(3UL, (ulong)Get(data, "frameDurationMin") / 1000);
             Assert.Equal(5433UL, (ulong)Get(data, "frameDurationAvg"));
 
-            data = Get(OpenChild<Statistic>(main, "toolStripButton2_Click", 1), "g_statisticData");
-            Assert.Equal(5500UL, (ulong)Get(data, "frameDurationMax"));
-            Assert.Equal(4500UL, (ulong)Get(data, "frameDurationMin"));
+            // Equal extremes widen the axis alone; the info panel and bar colours keep the real ones.
+            Statistic equal = OpenChild<Statistic>(main, "toolStripButton2_Click", 1);
+            Paint(equal, "pictureBox1_Paint");
+            data = Get(equal, "g_statisticData");
+            Assert.Equal(5400UL, (ulong)Get(data, "frameDurationMax"));
+            Assert.Equal(5400UL, (ulong)Get(data, "frameDurationMin"));
+            Assert.True((double)Get(Get(equal, "g_drawStatistic"), "FrameDurationAxisYDiv") > 0);
         }
 
         [Fact]
-        public void StatisticBitRateByGroupAndItsEqualExtremesWidening() {
+        public void StatisticBitRateByGroupAndItsAxisForEqualExtremes() {
             TypeC_main main = OpenMain(Capture);
             object data = Get(OpenChild<Statistic>(main, "toolStripButton2_Click", 0), "g_statisticData");
             double[] freq = (double[])Get(data, "freq");
@@ -116,11 +120,14 @@ namespace TypeC_Monitor.Tests
             Assert.Equal(303.030, (double)Get(data, "freqMin"), 3);
             Assert.Equal((303.0303 * 2 + 312.5) / 3, (double)Get(data, "freqAvg"), 3);
 
-            // Group 1 takes bit0 alone; its equal extremes are widened by 10% each way.
-            data = Get(OpenChild<Statistic>(main, "toolStripButton2_Click", 1), "g_statisticData");
+            // Group 1 takes bit0 alone; its equal extremes widen the axis alone.
+            Statistic equal = OpenChild<Statistic>(main, "toolStripButton2_Click", 1);
+            Paint(equal, "pictureBox1_Paint");
+            data = Get(equal, "g_statisticData");
             Assert.Equal(303.030, ((double[])Get(data, "freq"))[1], 3);
-            Assert.Equal(333.333, (double)Get(data, "freqMax"), 3);
-            Assert.Equal(272.727, (double)Get(data, "freqMin"), 3);
+            Assert.Equal(303.030, (double)Get(data, "freqMax"), 3);
+            Assert.Equal(303.030, (double)Get(data, "freqMin"), 3);
+            Assert.True((double)Get(Get(equal, "g_drawStatistic"), "FreqAxisYDiv") > 0);
         }
 
         [Fact]
@@ -141,6 +148,10 @@ namespace TypeC_Monitor.Tests
             Assert.Equal(99, offset());
             wheel(120, 120);
             Assert.Equal(0, offset());
+            // A chart with no frames, opened before a capture is loaded, stays put.
+            Statistic empty = OpenChild<Statistic>(OpenMain(), "toolStripButton2_Click", 0);
+            Call(empty, "pictureBox1_MouseWheel", null, Mouse(MouseButtons.None, 500, -120));
+            Assert.Equal(0, (int)Get(Get(empty, "g_drawStatistic"), "indexOffset"));
 
             // 3% of 100 frames per move event, right of the press point forward, left back.
             foreach (int[] move in new[] { new[] { 500, 0 }, new[] { 600, 3 }, new[] { 700, 6 }, new[] { 400, 3 }, new[] { 400, 3 } }) {
