@@ -32,7 +32,7 @@ namespace TypeC_Monitor
             public SolidBrush   barNormalBrush;
             public SolidBrush   barMinBrush;
             public SolidBrush   barMaxBrush;
-            public SolidBrush   penFrameInfo;
+            public SolidBrush   frameInfoBrush;
             public int          barWidth;
             public int          barGap;
             public int          barHeightMax;
@@ -105,7 +105,7 @@ namespace TypeC_Monitor
             // Data must be collected before the first paint, since the paint scales read these
             // statistics.
             CollectStatisticData();
-            InitDraw_1();
+            InitDrawStyle();
             // The wheel handler is attached here; the designer code does not wire it.
             pictureBox1.MouseWheel += new MouseEventHandler(pictureBox1_MouseWheel);
         }
@@ -259,7 +259,7 @@ namespace TypeC_Monitor
             g_statisticType = STATISTIC_TYPE_ST.ST_FREQ;
             this.pictureBox1.Refresh();
         }
-        private void InitDraw_1() {
+        private void InitDrawStyle() {
             g_drawStatistic.barWidth = 10;
             g_drawStatistic.barGap = 10;
 
@@ -278,9 +278,9 @@ namespace TypeC_Monitor
             g_drawStatistic.barMinBrush = new SolidBrush(Color.SpringGreen);
             g_drawStatistic.barMaxBrush = new SolidBrush(Color.OrangeRed);
 
-            g_drawStatistic.penFrameInfo = new SolidBrush(Color.Gold);
+            g_drawStatistic.frameInfoBrush = new SolidBrush(Color.Gold);
         }
-        private void InitDraw_2() {
+        private void InitDrawScale() {
             int available_height;
             double axis_MaxY;
             double axis_MinY;
@@ -331,7 +331,7 @@ namespace TypeC_Monitor
             
             // Scales are recomputed on every paint because AxisStartY follows the current box
             // height after a resize.
-            InitDraw_2();
+            InitDrawScale();
             clearPicture();
             if (g_statisticType == STATISTIC_TYPE_ST.ST_FRAME_DURATION) {
                 drawFrameDuration();
@@ -428,15 +428,15 @@ namespace TypeC_Monitor
 
             tmpString = string.Format("{0:F3}", g_statisticData.frameDurationMax / 1000.0);
             tmpString = "Frame Duration Max: " + tmpString;
-            g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.penFrameInfo, indexDrawX, indexDrawY);
+            g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.frameInfoBrush, indexDrawX, indexDrawY);
             
             tmpString = string.Format("{0:F3}", g_statisticData.frameDurationMin / 1000.0);
             tmpString = "Frame Duration Min: " + tmpString;
-            g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.penFrameInfo, indexDrawX, indexDrawY + 20);
+            g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.frameInfoBrush, indexDrawX, indexDrawY + 20);
 
             tmpString = string.Format("{0:F3}", g_statisticData.frameDurationAvg / 1000.0);
             tmpString = "Frame Duration Avg: " + tmpString;
-            g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.penFrameInfo, indexDrawX, indexDrawY + 40);
+            g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.frameInfoBrush, indexDrawX, indexDrawY + 40);
         }
         private void drawShiftTip() {
             float StartIndex = (this.pictureBox1.Width * 25) / 100;
@@ -457,7 +457,7 @@ namespace TypeC_Monitor
                                 EndIndex, YLine + 5);
 
             
-            StartWindow = (float)g_drawStatistic.indexOffset;
+            StartWindow = g_drawStatistic.indexOffset;
             // Frames visible at once equal the box width over 20 px per slot. Example: 1020 / 20 =
             // 51.
             EndWindow = StartWindow + this.pictureBox1.Width / (g_drawStatistic.barGap + g_drawStatistic.barWidth);
@@ -494,14 +494,14 @@ namespace TypeC_Monitor
                     // Y grows downward, so a larger rate is drawn higher above the axis line.
                     yDrawPoint = g_drawStatistic.AxisStartY - ((freqData - g_drawStatistic.freqAxisYStart) / g_drawStatistic.FreqAxisYDiv);
                     if (g_statisticData.freq[index] == g_statisticData.freqMin) {
-                        g_drawStatistic.PenGraphics.FillEllipse(g_drawStatistic.barMinBrush, (float)(indexDrawX + g_drawStatistic.barWidth / 2), (float)(yDrawPoint),
-                                                                (float)(g_drawStatistic.barWidth / 2), (float)(g_drawStatistic.barWidth / 2));
+                        g_drawStatistic.PenGraphics.FillEllipse(g_drawStatistic.barMinBrush, indexDrawX + g_drawStatistic.barWidth / 2, (float)yDrawPoint,
+                                                                g_drawStatistic.barWidth / 2, g_drawStatistic.barWidth / 2);
                     } else if (g_statisticData.freq[index] == g_statisticData.freqMax) {
-                        g_drawStatistic.PenGraphics.FillEllipse(g_drawStatistic.barMaxBrush, (float)(indexDrawX + g_drawStatistic.barWidth / 2), (float)(yDrawPoint),
-                                                                (float)(g_drawStatistic.barWidth / 2), (float)(g_drawStatistic.barWidth / 2));
+                        g_drawStatistic.PenGraphics.FillEllipse(g_drawStatistic.barMaxBrush, indexDrawX + g_drawStatistic.barWidth / 2, (float)yDrawPoint,
+                                                                g_drawStatistic.barWidth / 2, g_drawStatistic.barWidth / 2);
                     } else {
-                        g_drawStatistic.PenGraphics.FillEllipse(g_drawStatistic.barNormalBrush, (float)(indexDrawX + g_drawStatistic.barWidth / 2), (float)(yDrawPoint),
-                                                                (float)(g_drawStatistic.barWidth / 2), (float)(g_drawStatistic.barWidth / 2));
+                        g_drawStatistic.PenGraphics.FillEllipse(g_drawStatistic.barNormalBrush, indexDrawX + g_drawStatistic.barWidth / 2, (float)yDrawPoint,
+                                                                g_drawStatistic.barWidth / 2, g_drawStatistic.barWidth / 2);
                     }
 
                     //draw index
@@ -550,15 +550,15 @@ namespace TypeC_Monitor
 
             tmpString = string.Format("{0:F3}", g_statisticData.freqMax)+"kbps";
             tmpString = "Frame bitrate Max: " + tmpString;
-            g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.penFrameInfo, indexDrawX, indexDrawY);
+            g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.frameInfoBrush, indexDrawX, indexDrawY);
 
             tmpString = string.Format("{0:F3}", g_statisticData.freqMin) + "kbps";
             tmpString = "Frame bitrate Min: " + tmpString;
-            g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.penFrameInfo, indexDrawX, indexDrawY + 20);
+            g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.frameInfoBrush, indexDrawX, indexDrawY + 20);
 
             tmpString = string.Format("{0:F3}", g_statisticData.freqAvg) + "kbps";
             tmpString = "Frame bitrate Avg: " + tmpString;
-            g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.penFrameInfo, indexDrawX, indexDrawY + 40);
+            g_drawStatistic.PenGraphics.DrawString(tmpString, new Font("Calibri", 12), g_drawStatistic.frameInfoBrush, indexDrawX, indexDrawY + 40);
         }
         private void pictureBox1_MouseWheel(object sender, MouseEventArgs e) {
             if (e.Delta < 0) {
