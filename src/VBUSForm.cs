@@ -175,14 +175,13 @@ namespace TypeC_Monitor
             g_pointA.Clear();
             for (int i = startIndex; i <= stopIndex; i++)
             {
-                y = 0;
                 int Ay = 0;
                 convertVtoY(g_UPMParser.g_pdPowerList[0][i].Voltage, out y);
                 convertAtoY(g_UPMParser.g_pdPowerList[0][i].Current, out Ay);
                 // X is the sample's time offset within the visible span, scaled to the region
                 // width. Index 0 is pinned to the left edge; the span is nonzero only when the
                 // first and last visible times differ.
-                V.X = A.X = i == 0 ? g_drawWave.WaveRegion.X : g_drawWave.WaveRegion.X + (int)((float)g_drawWave.WaveRegion.Width * (g_UPMParser.g_pdPowerList[0][i].TimeLine - g_UPMParser.g_pdPowerList[0][g_drawWave.startPoint].TimeLine) / (float)(g_UPMParser.g_pdPowerList[0][(stopIndex)].TimeLine - g_UPMParser.g_pdPowerList[0][g_drawWave.startPoint].TimeLine));
+                V.X = A.X = i == 0 ? g_drawWave.WaveRegion.X : g_drawWave.WaveRegion.X + (int)((float)g_drawWave.WaveRegion.Width * (g_UPMParser.g_pdPowerList[0][i].TimeLine - g_UPMParser.g_pdPowerList[0][g_drawWave.startPoint].TimeLine) / (float)(g_UPMParser.g_pdPowerList[0][stopIndex].TimeLine - g_UPMParser.g_pdPowerList[0][g_drawWave.startPoint].TimeLine));
                 V.Y = y;
                 A.Y = Ay;
                 drawVPoint(V);
@@ -221,8 +220,8 @@ namespace TypeC_Monitor
             // top. Example: 5000 mV gives Vp=0.75, so y=23+314=337 with the default size.
             if (v > (20 * 1000))
                 v = (20 * 1000);
-            float Vp = 1.0f - ((float)v / ((1) * (20 * 1000)));
-            y = g_drawWave.WaveRegion.Y + (int)((float)Vp * (float)g_drawWave.WaveRegion.Height);
+            float Vp = 1.0f - ((float)v / (20 * 1000));
+            y = g_drawWave.WaveRegion.Y + (int)(Vp * g_drawWave.WaveRegion.Height);
         }
         /// <summary>
         /// Inverse of convertVtoY; a pointer outside the region saturates to 0 or 20000 mV.
@@ -239,7 +238,7 @@ namespace TypeC_Monitor
             }
             else
             {
-                v = (UInt64)((1) * (20 * 1000) * (1 - (((float)y - (float)g_drawWave.WaveRegion.Y) / (float)g_drawWave.WaveRegion.Height)));
+                v = (UInt64)(20 * 1000 * (1 - (((float)y - g_drawWave.WaveRegion.Y) / g_drawWave.WaveRegion.Height)));
             }
         }
         /// <summary>
@@ -253,9 +252,9 @@ namespace TypeC_Monitor
             else if (a < (-5 * 1000))
                 a = (-5 * 1000);
             float Vp;
-            if (a >= 0) Vp = ((float)0.5 - (float)((float)a / 10000));
-            else Vp = ((float)0.5 + (float)((float)a / -10000));
-            y = g_drawWave.WaveRegion.Y + (int)((float)Vp * (float)g_drawWave.WaveRegion.Height);
+            if (a >= 0) Vp = 0.5f - (float)a / 10000;
+            else Vp = 0.5f + (float)a / -10000;
+            y = g_drawWave.WaveRegion.Y + (int)(Vp * g_drawWave.WaveRegion.Height);
         }
         /// <summary>
         /// Inverse of convertAtoY: above mid-height gives positive mA, below gives negative, and
@@ -273,7 +272,7 @@ namespace TypeC_Monitor
             }
             else
             {
-                float Mp = (float)((float)(y - g_drawWave.WaveRegion.Y) / (float)g_drawWave.WaveRegion.Height);
+                float Mp = (float)(y - g_drawWave.WaveRegion.Y) / g_drawWave.WaveRegion.Height;
                 if (y > g_drawWave.WaveRegion.Y + (g_drawWave.WaveRegion.Height / 2))
                 {
                     a = (Int64)((Mp - 0.5) * -10000);
@@ -331,7 +330,7 @@ namespace TypeC_Monitor
         private void toolStripButton1_Click(object sender, EventArgs e)
         {
             // Toggling zoom off repaints, which resets the view to the full capture.
-            g_zoomMode = g_zoomMode ? false : true;
+            g_zoomMode = !g_zoomMode;
             if(g_zoomMode)
             {
                 toolStripButton1.Image = Properties.Resources.btncheckon5;
@@ -405,19 +404,19 @@ namespace TypeC_Monitor
                     // pointer at or beyond the right edge gives k=10, which is past the table and
                     // is caught below.
                     int[] pct = new int[] { 0, 2, 3, 4, 5, 5, 6, 7, 8, 10 };
-                    int defaultpct = (int)(e.X / (WavePic.Width / 10f));
-                    if (g_UPMParser.g_pdPowerList[0][g_drawWave.endPoint].TimeLine > (((UInt64)pct[9 - defaultpct] * scope) / 100))
+                    int pointerTenth = (int)(e.X / (WavePic.Width / 10f));
+                    if (g_UPMParser.g_pdPowerList[0][g_drawWave.endPoint].TimeLine > (((UInt64)pct[9 - pointerTenth] * scope) / 100))
                     {
-                        oriEndTime = g_UPMParser.g_pdPowerList[0][g_drawWave.endPoint].TimeLine - (((UInt64)pct[9 - defaultpct] * scope) / 100);
+                        oriEndTime = g_UPMParser.g_pdPowerList[0][g_drawWave.endPoint].TimeLine - (((UInt64)pct[9 - pointerTenth] * scope) / 100);
                     }
                     else
                     {
                         oriEndTime = g_UPMParser.g_pdPowerList[0][g_drawWave.endPoint].TimeLine;
                     }
 
-                    if ((g_UPMParser.g_pdPowerList[0][0].TimeLine + ((UInt64)pct[defaultpct] * scope) / 100) < oriEndTime)
+                    if ((g_UPMParser.g_pdPowerList[0][0].TimeLine + ((UInt64)pct[pointerTenth] * scope) / 100) < oriEndTime)
                     {
-                        oriStartTime = g_UPMParser.g_pdPowerList[0][g_drawWave.startPoint].TimeLine + ((UInt64)pct[defaultpct] * scope) / 100;
+                        oriStartTime = g_UPMParser.g_pdPowerList[0][g_drawWave.startPoint].TimeLine + ((UInt64)pct[pointerTenth] * scope) / 100;
                     }
                     else
                     {
@@ -453,7 +452,7 @@ namespace TypeC_Monitor
             if (g_drawWave.endPoint == 0)
                 return;
 
-            UInt64 shortest_startT = 0xFFFFFFFFFFFFFFFF, shortest_endT = 0xFFFFFFFFFFFFFFFF;
+            UInt64 shortest_startT = UInt64.MaxValue, shortest_endT = UInt64.MaxValue;
 
             if (zoomIn)
             {//Zoom in
